@@ -1,0 +1,7 @@
+namespace ZenbeRix.Browser
+{
+    public interface IPageViewModel
+    {
+        string Name { get; }
+    }
+}
