@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using static System.Convert;
 using ZenbeRix.Browser.Helpers;
+using ZenbeRix.Browser.ViewModels;
 
 namespace ZenbeRix.Browser.Views
 {
@@ -60,6 +61,14 @@ namespace ZenbeRix.Browser.Views
             H3.Source = new System.Windows.Media.Imaging.BitmapImage(minusRateUri);
             H4.Source = new System.Windows.Media.Imaging.BitmapImage(minusRateUri);
             H5.Source = new System.Windows.Media.Imaging.BitmapImage(minusRateUri);
+        }
+
+        /// <summary>
+        /// A click on a star rates the page with the star's Tag, 1 to 5, and loads the next one.
+        /// </summary>
+        private void ImageH_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ((SurfViewModel)DataContext).LoadNextWebBestCommand.Execute(((Image)sender).Tag);
         }
 
         private void UserControl_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
