@@ -55,9 +55,8 @@ namespace ZenbeRix.Browser.ViewModels
             using (WebClient client = new WebClient())
             {
                 string news = client.DownloadString("https://www.portal.example/browser/novinky.html");
-                // Only '\n' is trimmed at either end. Any '\r' from CRLF line endings stays in the
-                // text.
-                News = Resources.News + ": " + news.Trim(new char[] { '\n' });
+                // Line ends, '\n' or CRLF, are trimmed at either end.
+                News = Resources.News + ": " + news.Trim(new char[] { '\r', '\n' });
             }
         }
 
@@ -172,6 +171,7 @@ namespace ZenbeRix.Browser.ViewModels
                 // next start opens the default page.
                 UserName = null;
                 _isLogged = false;
+                (CurrentPageViewModel as SurfViewModel)?.StopBackourndWorker();
                 RefreshLogginProperties();
                 CurrentPageViewModel = new DefaultViewModel(this);
             }
@@ -230,9 +230,8 @@ namespace ZenbeRix.Browser.ViewModels
                 // The comparison uses this assembly's file version, not its assembly version.
                 FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(assembly.Location);
                 string actualVersion = myFileVersionInfo.FileVersion;
-                // The comparison is exact after trimming only '\n', so any difference shows the
-                // notice, including stray whitespace or an older server version.
-                if(version.Trim(new char[] { '\n' }) != actualVersion)
+                // The notice shows only when the server's version, trimmed of white space, is newer.
+                if(new Version(version.Trim()) > new Version(actualVersion))
                 {
                     // CheckVersion runs on a pool thread, so the message box is shown through the
                     // UI dispatcher.

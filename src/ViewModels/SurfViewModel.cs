@@ -261,16 +261,18 @@ namespace ZenbeRix.Browser.ViewModels
         private void LoadData()
         {
             if (string.IsNullOrEmpty(apiUrl)) return;
+            // Each request carries the base address and at most the one rating being given.
+            var requestUrl = apiUrl;
             if (!firstStart && _surfType == SurfTypeEnum.Best)
             {
-                apiUrl += $"&znamka={znamka}&komentar={System.Web.HttpUtility.UrlEncode(Comment)}";
+                requestUrl += $"&znamka={znamka}&komentar={System.Web.HttpUtility.UrlEncode(Comment)}";
                 Comment = string.Empty;
                 RaisePropertyChanged("Comment");
             }
 
             try
             {
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create(apiUrl);
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(requestUrl);
                 using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
                 {
                     using (var stream = response.GetResponseStream())
@@ -286,6 +288,8 @@ namespace ZenbeRix.Browser.ViewModels
                             Credit = zenberixtDataModel.Credit.ToString("N2");
                             agent = zenberixtDataModel.Agent;
                             Helpers.Helper.Instance.CallEvent(Url);
+                            // A page is shown now, so the next best-surf load rates it.
+                            firstStart = false;
                             RaisePropertyChanged("Url");
                             RaisePropertyChanged("CleanUrl");
                             RaisePropertyChanged("Credit");
