@@ -23,37 +23,37 @@ namespace ZenbeRix.Browser.Helpers
             {
                 var dd = d;
                 dd = dd.Trim();
-                if (d.StartsWith("web "))
+                if (dd.StartsWith("web "))
                 {
                     model.Url = ReplaceFirstOccurrence(dd, "web").Trim();
                 }
 
-                if (d.StartsWith("time") && !string.IsNullOrEmpty(dd.Replace("time", "").Trim()))
+                if (dd.StartsWith("time") && !string.IsNullOrEmpty(dd.Replace("time", "").Trim()))
                 {
                     model.CountDown = int.Parse(ReplaceFirstOccurrence(dd, "time").Trim(), CultureInfo.InvariantCulture);
                 }
 
-                if (d.StartsWith("kredit") && !string.IsNullOrEmpty(dd.Replace("kredit", "").Trim()))
+                if (dd.StartsWith("kredit") && !string.IsNullOrEmpty(dd.Replace("kredit", "").Trim()))
                 {
                     model.Credit = double.Parse(ReplaceFirstOccurrence(dd, "kredit").Trim().Split(' ')[0], CultureInfo.InvariantCulture);
                 }
 
-                if (d.StartsWith("paykredit") && !string.IsNullOrEmpty(dd.Replace("paykredit", "").Trim()))
+                if (dd.StartsWith("paykredit") && !string.IsNullOrEmpty(dd.Replace("paykredit", "").Trim()))
                 {
                     model.PayCredit = double.Parse(ReplaceFirstOccurrence(dd, "paykredit").Trim().Split(' ')[0], CultureInfo.InvariantCulture);
                 }
 
-                if (d.StartsWith("dostat") && !string.IsNullOrEmpty(dd.Replace("dostat", "").Trim()))
+                if (dd.StartsWith("dostat") && !string.IsNullOrEmpty(dd.Replace("dostat", "").Trim()))
                 {
                     model.Get = double.Parse(ReplaceFirstOccurrence(dd, "dostat").Trim().Split(' ')[0], CultureInfo.InvariantCulture);
                 }
 
-                if (d.StartsWith("agent"))
+                if (dd.StartsWith("agent"))
                 {
                     model.Agent = ReplaceFirstOccurrence(dd, "agent").Trim();
                 }
 
-                if (d.StartsWith("referal"))
+                if (dd.StartsWith("referal"))
                 {
                     model.Referal = ReplaceFirstOccurrence(dd, "referal").Trim();
                 }
