@@ -29,7 +29,7 @@ namespace ZenbeRix.Browser.ViewModels
             {
                 UserName = Settings.Default.UserName;
                 _isLogged = true;
-                RefreshLogginProperties();
+                RefreshLoginProperties();
 
                 // If no surf type is stored, no page is set and CurrentPageViewModel stays null.
                 if (Settings.Default["SurfType"] != null)
@@ -96,7 +96,7 @@ namespace ZenbeRix.Browser.ViewModels
         public RelayCommand<SurfTypeEnum> ChangeSurfTypeCommand { get; private set; }
         #endregion
 
-        #region logginVisibilities
+        #region loginVisibilities
         public Visibility VisibleForLoggedUser
         {
             get
@@ -152,10 +152,10 @@ namespace ZenbeRix.Browser.ViewModels
         private void LogInUser(object someParameter)
         {
             // Signing in only needs a non-empty UserName (see Login_CanExecute).
-            // RefreshLogginProperties then saves that name to settings.
+            // RefreshLoginProperties then saves that name to settings.
             _isLogged = true;
             MessageBox.Show("Byl/a jste přihlášen/a", "Přihlášení", MessageBoxButton.OK);
-            RefreshLogginProperties();
+            RefreshLoginProperties();
         }
 
         private bool Login_CanExecute(object someParameter)
@@ -167,12 +167,12 @@ namespace ZenbeRix.Browser.ViewModels
         {
             if (MessageBox.Show("Opravdu si přejete odhlásit?", "Odhlášení", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
             {
-                // UserName is cleared before RefreshLogginProperties, so null is saved and the
+                // UserName is cleared before RefreshLoginProperties, so null is saved and the
                 // next start opens the default page.
                 UserName = null;
                 _isLogged = false;
-                (CurrentPageViewModel as SurfViewModel)?.StopBackourndWorker();
-                RefreshLogginProperties();
+                (CurrentPageViewModel as SurfViewModel)?.StopBackgroundWorker();
+                RefreshLoginProperties();
                 CurrentPageViewModel = new DefaultViewModel(this);
             }
         }
@@ -206,11 +206,11 @@ namespace ZenbeRix.Browser.ViewModels
             // The old surf page's background worker is stopped before the page is replaced, so at
             // most one keeps running.
             if (CurrentPageViewModel != null && CurrentPageViewModel is SurfViewModel)
-                ((SurfViewModel)CurrentPageViewModel).StopBackourndWorker();
+                ((SurfViewModel)CurrentPageViewModel).StopBackgroundWorker();
             CurrentPageViewModel = new SurfViewModel(this, surfType, UserName);
         }
 
-        private void RefreshLogginProperties()
+        private void RefreshLoginProperties()
         {
             // The name is saved right away so sign-in state survives a restart.
             Settings.Default.UserName = UserName;

@@ -175,7 +175,7 @@ namespace ZenbeRix.Browser.ViewModels
             }
         }
 
-        public void StopBackourndWorker()
+        public void StopBackgroundWorker()
         {
             stop = true;
             backgroundWorker.Dispose();
