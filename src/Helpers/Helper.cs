@@ -17,7 +17,7 @@ namespace ZenbeRix.Browser.Helpers
 
         public static bool CloseApplication = false;
 
-        public delegate void RefreshTheWebBrowserHandler(object myObject, string url);
+        public delegate void RefreshTheWebBrowserHandler(object sender, string url);
 
         public event RefreshTheWebBrowserHandler RefreshTheWebBrowser;
 

@@ -17,19 +17,19 @@ namespace ZenbeRix.Browser.Views
         public SurfView()
         {
             InitializeComponent();
-            // Any refresh raised through Helper.Instance reloads the main browser T with the given
-            // URL.
-            Helper.Instance.RefreshTheWebBrowser += X_RefreshTheWebBrowser;
+            // Any refresh raised through Helper.Instance reloads the main browser SurfBrowser with the
+            // given URL.
+            Helper.Instance.RefreshTheWebBrowser += Helper_RefreshTheWebBrowser;
 
-            // The dialog and popup handlers are set on T only; the advert browsers keep CefSharp's
-            // default handling.
-            T.JsDialogHandler = new JsDialogHandler();
-            T.LifeSpanHandler = new LifespanHandler();
+            // The dialog and popup handlers are set on SurfBrowser only; the advert browsers keep
+            // CefSharp's default handling.
+            SurfBrowser.JsDialogHandler = new JsDialogHandler();
+            SurfBrowser.LifeSpanHandler = new LifespanHandler();
         }
 
-        private void X_RefreshTheWebBrowser(object myObject, string url)
+        private void Helper_RefreshTheWebBrowser(object sender, string url)
         {
-            T.Load(url);
+            SurfBrowser.Load(url);
         }
 
         private void ImageH_MouseEnter(object sender, MouseEventArgs e)
