@@ -187,11 +187,11 @@ namespace ZenbeRix.Browser.ViewModels
 
 
 
-        private static readonly object MutexGetToken = new object();
+        private static readonly object LogFileMutex = new object();
 
         private static void WriteDataToTheLogFile(List<string> data, string path)
         {
-            lock (MutexGetToken)
+            lock (LogFileMutex)
             {
                 File.AppendAllLines(path, data);
             }
