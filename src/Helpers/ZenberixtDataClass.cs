@@ -21,8 +21,7 @@ namespace ZenbeRix.Browser.Helpers
             var model = new ZenberixtDataClass();
             foreach (string d in splittedData)
             {
-                var dd = d;
-                dd = dd.Trim();
+                var dd = d.Trim();
                 if (dd.StartsWith("web "))
                 {
                     model.Url = ReplaceFirstOccurrence(dd, "web").Trim();

@@ -205,8 +205,7 @@ namespace ZenbeRix.Browser.ViewModels
             SurfType = surfType;
             // The old surf page's background worker is stopped before the page is replaced, so at
             // most one keeps running.
-            if (CurrentPageViewModel != null && CurrentPageViewModel is SurfViewModel)
-                ((SurfViewModel)CurrentPageViewModel).StopBackgroundWorker();
+            (CurrentPageViewModel as SurfViewModel)?.StopBackgroundWorker();
             CurrentPageViewModel = new SurfViewModel(this, surfType, UserName);
         }
 
